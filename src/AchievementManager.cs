@@ -9,6 +9,12 @@ public class AchievementManager : MonoBehaviour
     public static AchievementManager _Instance;
     public static string[] achievementEnum;
 
+    // Achievement ids unlocked from PlayServicesHelper.FinishedGame
+    public const string _Taste_Of_Failure = "ACHIEVEMENT_ID_1";
+    public const string _Dirty_600 = "ACHIEVEMENT_ID_2";
+    public const string _Robin_Hood = "ACHIEVEMENT_ID_3";
+    public const string _Fat_King = "ACHIEVEMENT_ID_4";
+
     public void Awake()
     {
         // DestroyImmediate(this) removes only the component. _Instance is then overwritten by this

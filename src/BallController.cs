@@ -8,7 +8,13 @@ using UnityEngine;
 /// </summary>
 public enum BallState
 {
-    Ready, InPlay, Dead, Null
+    Ready = 0,
+    InPlay,
+    Dead,
+    Home,
+    Shooting,
+    Null
+
 }
 
 /// <summary>

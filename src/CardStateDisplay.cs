@@ -4,6 +4,16 @@ using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Analytics;
 using RenlaRa;
+using UnityEngine.SocialPlatforms;
+
+public enum CardBG
+{
+    Inactive = 0,
+    Basic,//1
+    DiagonalNoSuper,
+    SuperNoDiagonal,//3
+    Full
+}
 
 
 /// <summary>

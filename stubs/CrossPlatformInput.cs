@@ -1,0 +1,13 @@
+// Stand-in for Unity's Standard Assets cross-platform input: the axis values (the phone's tilt) are
+// set by the start.
+using System.Collections.Generic;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        public static void SetAxis(string name, float value) => axes[name] = value;
+        public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
+    }
+}
