@@ -161,6 +161,8 @@ public class Program
         int forces = ball == null ? 0 : ball.body.AddedForces.Count;
         Input.SetMouseButton(true);
         Run(seconds);
+        var meter = scene.Game.PowerMeter;
+        Say(meter.gameObject.activeInHierarchy ? "The power meter shows " + MathF.Round(meter.value) + "." : "No power meter is shown.");
         Input.SetMouseButton(false);
         Run(EngineLoop.FrameLength);
         if (ball != null && ball.body.AddedForces.Count > forces)
@@ -192,6 +194,10 @@ public class Program
         ShowObject(scene.Game.gameObject, text, "");
         var ball = scene.Game.CurrentBall;
         if (ball != null && ball.gameObject.activeInHierarchy) text.AppendLine("ball: " + ball.BallState);
+        text.AppendLine("game speed: " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+        var volume = AudioManager._Instance.Mixer;
+        text.AppendLine("volume (dB): " + string.Join(", ", new[] { "Master", "BG", "SFX" }.Select(channel =>
+            channel + " " + (volume.GetFloat(channel + "Volume", out float level) ? level : 0f).ToString(CultureInfo.InvariantCulture))));
         screen.Write(text.ToString());
     }
 

@@ -341,11 +341,13 @@ public class BallController : MonoBehaviour
 
 
     /// <summary>
-    /// Puts the ball back in the pool: inactive and in Null state. Feature flags and lit goals are
-    /// not cleared here.
+    /// Puts the ball back in the pool: inactive and in Null state. Feature flags, lit goals and the
+    /// magic target are cleared too, so the next game's goals start afresh.
     /// </summary>
     public void Reset()
     {
+        SuperLiteHitFlag = false; CornersLiteHitFlag = false; MagicNumberHitFlag = false;
+        superLit = false; cornersLit = false; MagicTargetVal = -88;
 
         FinalResult = result;
         ResultHole = null;

@@ -147,6 +147,7 @@ public class CardStateDisplay : MonoBehaviour {
         _UserCredits = CreditManager.Credits;
         _UserCreditsRollback = _UserCredits;
         txtUserCredits.text = _UserCredits.ToString();
+        UpdateCreditUI();
         if(DoesUserHaveEnoughCredits()) {
             InsertCreditCmd.interactable = true;
             InsertMaxCmd.interactable = true;
@@ -500,7 +501,7 @@ public class CardStateDisplay : MonoBehaviour {
         // method.
         _GS = new GameSet(_CreditsInserted);
 
-        GameDefinition._Instance.CommitGame(_GS); // a method to commit the new GameSet to save data/data
+        GameDefinition._Instance.CommitGame(_GS, false); // commits the new GameSet and spends the inserted credits
 
         // Cards and CardView.CardArray must each hold at least six entries. The first three form
         // the top group and the last three the bottom group.
@@ -652,6 +653,7 @@ public class CardStateDisplay : MonoBehaviour {
         _UserCredits = CreditManager.Credits;
         txtUserCredits.text = _UserCredits.ToString();
         txtCreditsInserted.text = _CreditsInserted.ToString();
+        UpdateCreditUI();
         UI.UIez.MakePauseButtonVisible();
 
 

@@ -66,9 +66,14 @@ public static class CreditManager
         RecentSpent     = _RecentSpent;
         PreviousCredits = _PreviousCredit;
         IsCreditLoaded  = _IsCreditLoaded;
-        // When credits were not loaded, play starts at 300, whatever _Creditz was.
+        // When credits were not loaded, play starts at 300, whatever _Creditz was, and the 300 are
+        // stored for the purchase, ad and payout paths that start from the stored balance.
         if (!IsCreditLoaded)
+        {
             _Credits = 300;
+            PlayerPrefs.SetInt("PLAYER_CREDITS", _Credits);
+            PlayerPrefs.Save();
+        }
 
         if(GameInProgress)
         {
@@ -155,13 +160,14 @@ public static class CreditManager
             Debug.Log("PreviousCredits:\t" + PreviousCredits);
         }
             
-        // The stored value replaces memory before the amount is added. GameOver false marks a game
-        // as still in progress.
+        // The stored value replaces memory before the amount is added, and the sum is stored.
+        // GameOver false marks a game as still in progress.
         Credits = ppC;
         GameInProgress = !GameOver;
 
         Credits += RecieveAmount;
         Debug.Log(string.Format("\tOLD Value: {0}\tNew Value: {1}\tDifference: \t{2}",ppC.ToString(), Credits.ToString(),RecieveAmount.ToString()));
+        PlayerPrefs.SetInt("PLAYER_CREDITS", Credits);
         if (GameInProgress)
             PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 1);
         else

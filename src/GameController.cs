@@ -298,7 +298,7 @@ public class GameController : MonoBehaviour {
                 UI._Instance.GooglePlayGod.FinishedGame(payout);
                 Debug.Log("Payout: "+payout);
                 if(payout>=100 && Social.localUser.authenticated)
-                    UI._Instance.GooglePlayGod.ShowLeaderboard("YOUR_LEADERBOARD_ID");
+                    UI._Instance.GooglePlayGod.ShowLeaderboard(GPGSIds.leaderboard_highest_payout);
             
             UI._Instance._txtPayout.text = payout.ToString();
             

@@ -208,6 +208,9 @@ public class JalriRoAdManager : MonoBehaviour
 
     public bool IsSupportedAndReady()
     {
+        if (!isInit)
+            Init();
+
         return Advertisement.isSupported && Advertisement.IsReady("rewardedVideo");
     }
     public Action<ShowResult> externalcallback;

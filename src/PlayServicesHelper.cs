@@ -62,14 +62,12 @@ public class PlayServicesHelper:MonoBehaviour
     {
         CreditManager.PlayerGetCredits(payout, true);
         int local_credits = CreditManager.Credits;
-        // The default is the current balance, so on the first game the saved best equals the
-        // balance and the check below does not save it.
-        int local_highscore_credits = PlayerPrefs.GetInt("PLAYER_HIGHSCORE_CREDITS", local_credits);
+        // With no saved best yet, the first balance above 0 becomes the saved best.
+        int local_highscore_credits = PlayerPrefs.GetInt("PLAYER_HIGHSCORE_CREDITS", 0);
         int local_credits_won = PlayerPrefs.GetInt("PLAYER_CREDITS_WON", 0) + payout;
         int local_gamecount = PlayerPrefs.GetInt("PLAYER_GAMECOUNT", 0) + 1;
-		// The default is this payout, so on the first game the payout is not saved as a new best
-		// here.
-		int local_highscore = PlayerPrefs.GetInt("PLAYER_HIGHSCORE", payout);
+		// With no saved best yet, the first payout above 0 becomes the saved best.
+		int local_highscore = PlayerPrefs.GetInt("PLAYER_HIGHSCORE", 0);
         PlayerPrefs.SetInt("PLAYER_CREDITS_WON", local_credits_won);
         PlayerPrefs.SetInt("PLAYER_GAMECOUNT", local_gamecount);
         Debug.LogFormat("PLAYER_HIGHSCORE_CREDITS: {0}\tPLAYER_CREDITS_WON: {1}\tPLAYER_GAMECOUNT: {2}\t PLAYER_HIGHSCORE: {3}",

@@ -274,5 +274,7 @@ public class SettingsController : MonoBehaviour
     public void _BACKTOMAINMENU_()
     {
         PlayCmdSound();
+        UI.UIez.HideView(UIView.Paused);
+        UI.UIez.ShowView(UIView.MainMenu);
     }
 }

@@ -183,6 +183,7 @@ public class UI : MonoBehaviour
 
     public void BroadcastMagicNumberHit()
     {
+        gController.BroadcastMagicNumberHit();
         cardDisplayState.onMagicNumberHitInGame();
     }
     public void BroadcastCornersLiteHit()
@@ -532,7 +533,7 @@ public class UI : MonoBehaviour
 
     public IEnumerator ShutdownApp()
     {
-        yield return new WaitForSeconds(1f);
+        yield return new WaitForSecondsRealtime(1f);
         Application.Quit();
     }
 

@@ -482,6 +482,12 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSecondsRealtime(float time) { seconds = time; }
+    }
+
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     public class AsyncOperation : YieldInstruction
@@ -506,6 +512,7 @@ namespace UnityEngine
             if (owner.destroyed || !owner.gameObject.activeInHierarchy) { done = true; return false; }
             if (atEndOfFrame != EngineLoop.AtEndOfFrame || Time.frameCount < resumeFrame) return false;
             if (waitingOn is WaitForSeconds) return Time.time >= resumeTime;
+            if (waitingOn is WaitForSecondsRealtime) return Time.unscaledTime >= resumeTime;
             if (waitingOn is Coroutine c) return c.done;
             if (waitingOn is AsyncOperation op) return op.isDone;
             return true;
@@ -525,6 +532,7 @@ namespace UnityEngine
                 atEndOfFrame = y is WaitForEndOfFrame;
                 resumeFrame = atEndOfFrame && EngineLoop.InFrame && !EngineLoop.AtEndOfFrame ? Time.frameCount : Time.frameCount + 1;
                 if (y is WaitForSeconds w) resumeTime = Time.time + w.seconds;
+                if (y is WaitForSecondsRealtime real) resumeTime = Time.unscaledTime + real.seconds;
                 return;
             }
             done = true;
