@@ -81,10 +81,21 @@ public class Program
         return all.FirstOrDefault(c => c.gameObject.activeInHierarchy) ?? all.FirstOrDefault();
     }
 
+    /// <summary>The open view drawn last, which covers the other open views.</summary>
+    GameObject TopView => scene.Views.LastOrDefault(v => v.activeInHierarchy);
+
+    GameObject ViewOf(GameObject go)
+    {
+        for (var t = go.transform; t != null; t = t.parent)
+            if (scene.Views.Contains(t.gameObject)) return t.gameObject;
+        return null;
+    }
+
     bool CanUse(Selectable control, string name)
     {
         if (control == null) Say("There is no " + name + " here.");
         else if (!control.gameObject.activeInHierarchy) Say(name + " is hidden.");
+        else if (ViewOf(control.gameObject) is GameObject view && view != TopView) Say(name + " is covered by " + TopView.name + ".");
         else if (!control.interactable) Say(name + " can't be tapped now.");
         else return true;
         return false;
@@ -203,7 +214,8 @@ public class Program
 
     void ShowObject(GameObject go, StringBuilder text, string indent)
     {
-        if (!go.activeInHierarchy || go.GetComponent<CardDisplay>() != null) return;
+        bool view = scene.Views.Contains(go);
+        if (!go.activeInHierarchy || go.GetComponent<CardDisplay>() != null || view && go != TopView) return;
         var card = go.GetComponent<CardView>();
         if (card != null) { ShowCard(card, text, indent); return; }
         var label = go.GetComponent<TMP_Text>();
@@ -215,7 +227,6 @@ public class Program
         if (control is Toggle toggle) text.AppendLine(indent + "[" + go.name + ": " + (toggle.isOn ? "on" : "off") + "]" + can);
         if (control is Slider slider) text.AppendLine(indent + "[" + go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture) + "]" + can);
         if (go.tag.StartsWith("RollOver")) text.AppendLine(indent + go.name + " light: " + (go.GetComponent<SpriteRenderer>().enabled ? "on" : "off"));
-        bool view = scene.Views.Contains(go);
         if (view) text.AppendLine(go.name + ":");
         for (int i = 0; i < go.transform.childCount; i++) ShowObject(go.transform.GetChild(i).gameObject, text, view ? indent + "  " : indent);
     }

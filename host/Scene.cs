@@ -147,13 +147,14 @@ public class Scene
         ui.UIFade = Obj("Fader", canvasObj, false);
         ui.UIFade.AddComponent<Image>();
 
-        ui.vLoading = View(canvasObj, "Loading");
-        Label(ui.vLoading, "LoadingText", "Signing in...");
-
+        // Views are full-screen panels, drawn in this order: an open view covers those before it.
         ui.vAppPolicy = View(canvasObj, "AppPolicy");
         Label(ui.vAppPolicy, "PolicyText", "Please read and accept the app policy to play.");
         Button(ui.vAppPolicy, "ReadPolicy", ui._APPPOLICYOPENURLCMD_);
         Button(ui.vAppPolicy, "AcceptPolicy", ui._APPPOLICY_CONTINUECMD_);
+
+        ui.vLoading = View(canvasObj, "Loading");
+        Label(ui.vLoading, "LoadingText", "Signing in...");
 
         var main = ui.vMainMenu = play.MainMenuView = View(canvasObj, "MainMenu");
         Button(main, "Play", ui._STARTGAMECMDCLICK_);
@@ -173,7 +174,7 @@ public class Scene
         BuildInsertCredits(ui, View(canvasObj, "InsertCredits"), cardDefs);
 
         var over = ui.vGameOver = View(canvasObj, "GameOver");
-        var payout = ui.cardDisplayState.payoutObj = over.AddComponent<PayoutDetails>();
+        var payout = ui.cardDisplayState.payoutObj = ui.vInsertCredits.AddComponent<PayoutDetails>();
         payout.Achievements = achievements;
         ui._txtPayout = Label(over, "Payout");
         payout.txtTotalPay = Label(over, "TotalPayout");

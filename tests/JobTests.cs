@@ -89,6 +89,7 @@ public class JobTests
         Assert.Contains(super, new[] { "Enabled", "Roll-Over Light Enabled", "Inactive" });
         Assert.Equal(super == "Enabled", Card(shown, "Card 1")[0].Contains("super lines Active"));
         Assert.Equal("Inactive", Value(shown, "MagicNumber"));
+        Assert.Contains("StartGameCmd is hidden.", game.Do("click StartGameCmd"));
         shown = game.Do("click ContinueGameCmd\nshow");
         Assert.Equal("", Value(shown, "open"));
         Assert.Equal("Ready", Value(shown, "ball"));
@@ -202,7 +203,7 @@ public class JobTests
             Assert.Equal("Master -44, BG -80, SFX -80", Value(shown, "volume (dB)"));
             Assert.Equal("Master -80, BG -80, SFX -80", Value(game.Do("toggle MuteMaster on\nshow"), "volume (dB)"));
             Assert.Equal("Master -44, BG -80, SFX -80", Value(game.Do("toggle MuteMaster off\nshow"), "volume (dB)"));
-            Assert.EndsWith("AppPolicy, MainMenu", Value(game.Do("click CmdBackToMainMenu\nshow"), "open"));
+            Assert.EndsWith("Loading, MainMenu", Value(game.Do("click CmdBackToMainMenu\nshow"), "open"));
             Assert.Equal("1", Saved(game, "PLAYER_MUTE_BG"));
             game.Do("quit");
             prefs = game.Prefs;
@@ -257,9 +258,10 @@ public class JobTests
         using var game = new Launch();
         Assert.Contains("CardCloseUp2 is hidden.", game.Do(Accept + "\nclick CardCloseUp2"));
         int number = Cards[1].R2[2];
-        var shown = game.Do(Start(3) + "\n" + Balls(number) + "\nclick CardCloseUp2\nshow");
+        var card = Card(game.Do(Start(3) + "\n" + Balls(number) + "\nshow"), "Card 2");
+        var shown = game.Do("click CardCloseUp2\nshow");
         Assert.EndsWith("CardCloseUp", Value(shown, "open"));
-        string[] card = Card(shown, "Card 2"), closeUp = Card(shown, "Card 2", 1);
+        var closeUp = Card(shown, "Card 2");
         Assert.Equal(card.Skip(1), closeUp.Skip(1));
         Assert.Equal(card[0].Substring(card[0].IndexOf(')')), closeUp[0].Substring(closeUp[0].IndexOf(')')));
         Assert.Equal('+', Mark(closeUp, number));

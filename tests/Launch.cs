@@ -50,12 +50,10 @@ public sealed class Launch : IDisposable
         shown.Split('\n').Select(l => l.Trim()).Last(l => l.StartsWith(name + ":")).Substring(name.Length + 1).Trim();
 
     /// <summary>A card's title line and its five rows, as show prints them.</summary>
-    public static string[] Card(string shown, string title, int skip = 0)
+    public static string[] Card(string shown, string title)
     {
         var lines = shown.Split('\n').Select(l => l.Trim()).ToList();
-        int at = lines.FindIndex(l => l.StartsWith(title + " ("));
-        for (; skip > 0; skip--) at = lines.FindIndex(at + 1, l => l.StartsWith(title + " ("));
-        return lines.Skip(at).Take(6).ToArray();
+        return lines.Skip(lines.FindIndex(l => l.StartsWith(title + " ("))).Take(6).ToArray();
     }
 
     /// <summary>The mark show gives a number on a card: '.' unmarked, '+' marked, '#' in a line.</summary>
