@@ -305,8 +305,8 @@ public class BallController : MonoBehaviour
             HoleController.BallLanded();
 
 
-            // MagicTargetVal is compared with every landed hole, so a target that is left at a
-            // real hole number would score on it.
+            // MagicTargetVal is compared with every landed hole; Reset clears it, so a target
+            // left from an earlier game does not score.
             if (result == MagicTargetVal)
             {
                 MagicNumberHitFlag = true;
