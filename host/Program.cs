@@ -16,6 +16,7 @@ using UnityStandardAssets.CrossPlatformInput;
 public class Program
 {
     const float SettleSeconds = 2f;
+    const string Usage = "Commands: click NAME, toggle NAME on|off, slide NAME VALUE, hold SECONDS, roll super|corners, bump Spring|Bumper|Gate, land N, tilt X Y, wait SECONDS, show, quit.";
     readonly Scene scene;
     readonly TextWriter screen;
     Collider2D landingHole;
@@ -58,7 +59,13 @@ public class Program
         start.Run(SettleSeconds);
         string line;
         while (!EngineLoop.QuitRequested && (line = Console.In.ReadLine()) != null)
-            start.Do(line.Trim());
+        {
+            try { start.Do(line.Trim()); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is System.Collections.Generic.KeyNotFoundException)
+            {
+                start.Say("Can't read \"" + line.Trim() + "\". " + Usage);
+            }
+        }
         PlayerPrefs.Save();
         screen.WriteLine("The game has ended.");
         return 0;
@@ -136,7 +143,7 @@ public class Program
                 Hold(Number(arg));
                 break;
             case "roll":
-                if ((ball = BallInPlay()) != null) ball.OnTriggerEnter2D(scene.Colliders[arg == "super" ? "RollOverSuperLines" : "RollOverCorners"]);
+                if ((ball = BallInPlay()) != null) ball.OnTriggerEnter2D(scene.Colliders[arg == "super" ? "RollOverSuperLines" : arg == "corners" ? "RollOverCorners" : arg]);
                 break;
             case "bump":
                 if ((ball = BallInPlay()) != null) ball.OnCollisionExit2D(new Collision2D(scene.Colliders[arg]));
@@ -159,7 +166,7 @@ public class Program
                 EngineLoop.QuitRequested = true;
                 return;
             default:
-                Say("Commands: click NAME, toggle NAME on|off, slide NAME VALUE, hold SECONDS, roll super|corners, bump Spring|Bumper|Gate, land N, tilt X Y, wait SECONDS, show, quit.");
+                Say(Usage);
                 return;
         }
         Run(SettleSeconds);
@@ -188,6 +195,7 @@ public class Program
     void Land(BallController ball, int number)
     {
         if (!scene.Holes.TryGetValue(number, out landingHole)) { Say("There is no hole " + number + "."); return; }
+        if (!landingHole.enabled) { Say("Hole " + number + " is closed: a ball already landed there this game."); landingHole = null; return; }
         ball.body.velocity = Vector2.zero;
         ball.OnTriggerEnter2D(landingHole);
         for (int i = 0; i < 600 && ball.TouchingHole && ball.gameObject.activeInHierarchy; i++) EngineLoop.Frame();

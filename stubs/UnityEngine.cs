@@ -260,7 +260,8 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) { }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, Vector3.zero, Quaternion.identity, parent);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            Instantiate(original, (original as GameObject ?? (original as Component).gameObject).transform.position, Quaternion.identity, parent);
 
         /// <summary>Copies the object, its children and its components' fields; references inside the copy point into the copy.</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
