@@ -151,7 +151,6 @@ namespace UnityEngine
             held = pressed;
             if (pressed) down = true; else up = true;
         }
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         internal static void EndFrame() { down = false; up = false; }
@@ -224,8 +223,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random r = new System.Random(1);
-        public static void InitState(int seed) => r = new System.Random(seed);
+        static readonly System.Random r = new System.Random(1);
         public static float Range(float min, float max) => min + (float)r.NextDouble() * (max - min);
         public static int Range(int min, int max) => max <= min ? min : r.Next(min, max);
     }
@@ -588,7 +586,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static bool operator ==(Vector2 a, Vector2 b) => a.x == b.x && a.y == b.y;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
         public override bool Equals(object o) => o is Vector2 v && v == this;
