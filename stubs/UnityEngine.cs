@@ -112,7 +112,7 @@ namespace UnityEngine
             }
             else if (o is Component c && !(c is Transform))
             {
-                if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy && mb.enabled && mb.awoken) { Call(mb, "OnDisable"); mb.StopAllCoroutines(); }
+                if (c is MonoBehaviour mb && c.gameObject.activeInHierarchy && mb.enabled && mb.awoken) Call(mb, "OnDisable");
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
                 if (c is MonoBehaviour b) Behaviours.Remove(b);
@@ -126,7 +126,7 @@ namespace UnityEngine
             foreach (var c in go.components)
             {
                 c.destroyed = true;
-                if (c is MonoBehaviour b) { Behaviours.Remove(b); b.StopAllCoroutines(); }
+                if (c is MonoBehaviour b) Behaviours.Remove(b);
             }
             foreach (var child in go.transform.children.ToArray()) MarkDestroyed(child.gameObject);
         }
