@@ -127,8 +127,8 @@ public class CardStateDisplay : MonoBehaviour {
     #region Mono Callbacks
     /// <summary>
     /// Prepares the insert screen and must run before any insert, so the counters and the card view
-    /// start from zero. The insert buttons are only enabled when the player can cover every
-    /// remaining credit up to ten; otherwise they are left as they were.
+    /// start from zero. The insert buttons are enabled only when the player can cover every
+    /// remaining credit up to ten, and disabled otherwise.
     /// </summary>
     public void Reset() {
         GetGood = false;
@@ -148,10 +148,8 @@ public class CardStateDisplay : MonoBehaviour {
         _UserCreditsRollback = _UserCredits;
         txtUserCredits.text = _UserCredits.ToString();
         UpdateCreditUI();
-        if(DoesUserHaveEnoughCredits()) {
-            InsertCreditCmd.interactable = true;
-            InsertMaxCmd.interactable = true;
-        }
+        InsertCreditCmd.interactable = DoesUserHaveEnoughCredits();
+        InsertMaxCmd.interactable = DoesUserHaveEnoughCredits();
     }
 
     #endregion Mono Callbacks
