@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using AppStore;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -211,10 +212,10 @@ public class Scene
         Button(paused, "ExitGame", settings._EXITGAME_);
 
         var store = ui.vStore = View(canvasObj, "Store");
-        Button(store, "Buy100Credits", ui._PURCHASE100CREDITS_);
-        Button(store, "Buy300Credits", ui._PURCHASE300CREDITS_);
-        Button(store, "Buy1000Credits", ui._PURCHASE1000CREDITS_);
-        ui.CmdRemoveAdsPurchase = Button(store, "CmdRemoveAdsPurchase", ui._PURCHASEREMOVEADS_);
+        Button(store, "Buy100Credits", () => Billing.Buy("100 credits", ui._PURCHASE100CREDITS_));
+        Button(store, "Buy300Credits", () => Billing.Buy("300 credits", ui._PURCHASE300CREDITS_));
+        Button(store, "Buy1000Credits", () => Billing.Buy("1000 credits", ui._PURCHASE1000CREDITS_));
+        ui.CmdRemoveAdsPurchase = Button(store, "CmdRemoveAdsPurchase", () => Billing.Buy("remove ads", ui._PURCHASEREMOVEADS_));
         Button(store, "CloseStore", ui._CLOSESTORE_);
 
         var large = ui.LargeCardObject = View(canvasObj, "CardCloseUp");

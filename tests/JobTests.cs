@@ -33,13 +33,13 @@ public class JobTests
             Assert.EndsWith("MainMenu", Value(shown, "open"));
             Assert.Equal("Alice", Value(shown, "PlayerName"));
             Assert.Equal("300", Value(shown, "PlayerCredits"));
-            first.Do("click OpenStoreButton\nclick Buy100Credits\nquit");
+            first.Do("click WatchAdForCredits\nquit");
             prefs = first.Prefs;
         }
         using var second = new Launch(prefs: prefs);
         var again = second.Show();
         Assert.Equal("Loading, MainMenu", Value(again, "open"));
-        Assert.Equal("400", Value(again, "PlayerCredits"));
+        Assert.Equal("330", Value(again, "PlayerCredits"));
     }
 
     [Fact]
@@ -75,6 +75,14 @@ public class JobTests
         shown = game.Do("click Play\nclick InsertMaxCmd\nwait 7\nshow");
         Assert.Equal("10", Value(shown, "CreditsInserted"));
         Assert.Contains("[StartGameCmd]", Lines(shown));
+
+        string fewerThanTen = Path.Combine(Path.GetTempPath(), "bingo-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        File.WriteAllLines(fewerThanTen, new[] { "i\tPOLICY_ACCEPTED\t1", "i\tPLAYER_CREDITS\t4" });
+        using var shortOfCredits = new Launch(prefs: fewerThanTen);
+        var tried = shortOfCredits.Do("click Play\nclick InsertCreditCmd\nclick InsertMaxCmd\nwait 7\nshow");
+        Assert.Contains("InsertCreditCmd can't be tapped now.", tried);
+        Assert.Contains("InsertMaxCmd can't be tapped now.", tried);
+        Assert.Equal(("0", "4"), (Value(tried, "CreditsInserted"), Value(tried, "PlayerCredits")));
     }
 
     [Fact]
@@ -215,17 +223,17 @@ public class JobTests
     }
 
     [Fact]
-    public void TheStoreSellsCreditsAndRemovesTheAdsBetweenGames()
+    public void TheStoreAnswersNotPaidAndGivesNothing()
     {
         using var game = new Launch();
-        var shown = game.Do(Accept + "\nclick OpenStoreButton\nclick Buy100Credits\nclick Buy300Credits\nclick Buy1000Credits\nshow");
-        Assert.Equal("1700", Value(shown, "PlayerCredits"));
-        string aGame = "click CloseStore\n" + Start(1) + "\n" + Balls(1, 2, 3, 4, 5) + "\nclick ContinueGameCmd\nclick OK";
+        var shown = game.Do(Accept + "\nclick OpenStoreButton\nclick Buy100Credits\nclick Buy300Credits\nclick Buy1000Credits\nclick CmdRemoveAdsPurchase\nshow");
+        foreach (var product in new[] { "100 credits", "300 credits", "1000 credits", "remove ads" })
+            Assert.Contains("[store] " + product + ": not paid", shown);
+        Assert.Equal("300", Value(shown, "PlayerCredits"));
+        Assert.Equal("300", Saved(game, "PLAYER_CREDITS"));
+        Assert.Contains("[CmdRemoveAdsPurchase]", Lines(shown));
+        string aGame = "click CloseStore\n" + Start(1) + "\n" + Balls(1, 2, 3, 4, 5) + "\nclick ContinueGameCmd\nclick OK\nclick OpenStoreButton";
         Assert.Contains(Enumerable.Range(0, 5), _ => game.Do(aGame).Contains("[ad] video"));
-        shown = game.Do("click OpenStoreButton\nclick CmdRemoveAdsPurchase\nshow");
-        Assert.Contains("[CmdRemoveAdsPurchase] (can't tap)", Lines(shown));
-        Assert.DoesNotContain(Enumerable.Range(0, 5), _ => game.Do(aGame).Contains("[ad]"));
-        Assert.Contains("[CmdRemoveAdsPurchase] (can't tap)", Lines(game.Do("click OpenStoreButton\nshow")));
     }
 
     [Fact]
@@ -320,5 +328,50 @@ public class JobTests
         var shown = game.Do(Accept + "\n" + commands + "\nshow");
         Assert.EndsWith("The game has ended.", shown.Trim());
         Assert.DoesNotContain("> show", shown);
+    }
+}
+
+/// <summary>
+/// The store with the billing stand-in answering paid, which only a test's own call does: the scene is
+/// built in the test's process, as the start builds it, and its store buttons are tapped.
+/// </summary>
+public class PaidStoreTests : FreshState
+{
+    [Fact]
+    public void APaidPurchaseAddsItsCreditsAndRemovesTheAds()
+    {
+        var screen = new StringWriter();
+        UnityEngine.EngineLoop.Screen = screen;
+        var scene = new Scene();
+        scene.Build(Scene.LoadCards(Path.Combine(AppContext.BaseDirectory, "CardLayouts.txt")));
+        scene.Root.SetActive(true);
+        UnityEngine.EngineLoop.Frame();
+        UnityEngine.UI.Button Tap(string name)
+        {
+            var button = scene.Root.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == name);
+            button.onClick.Invoke();
+            return button;
+        }
+        Tap("OpenStoreButton");
+        AppStore.Billing.AnswersPaid = true;
+        try
+        {
+            foreach (var (product, total) in new[] { ("Buy100Credits", "400"), ("Buy300Credits", "700"), ("Buy1000Credits", "1700") })
+            {
+                Tap(product);
+                Assert.Equal(total, scene.Ui._playerCredits.text);
+            }
+            Assert.Equal(1700, UnityEngine.PlayerPrefs.GetInt("PLAYER_CREDITS"));
+            Assert.False(Tap("CmdRemoveAdsPurchase").interactable);
+            var ads = scene.Root.GetComponentsInChildren<JalriRoAdManager>(true).First();
+            for (int game = 0; game < 5; game++) ads.ShowAd();
+            Assert.Equal(4, Regex.Matches(screen.ToString(), @"\[store\] \S+ \S+: paid").Count);
+            Assert.DoesNotContain("[ad]", screen.ToString());
+        }
+        finally
+        {
+            AppStore.Billing.AnswersPaid = false;
+            UnityEngine.EngineLoop.Screen = Console.Out;
+        }
     }
 }
