@@ -148,8 +148,7 @@ public class CardStateDisplay : MonoBehaviour {
         _UserCreditsRollback = _UserCredits;
         txtUserCredits.text = _UserCredits.ToString();
         UpdateCreditUI();
-        InsertCreditCmd.interactable = DoesUserHaveEnoughCredits();
-        InsertMaxCmd.interactable = DoesUserHaveEnoughCredits();
+        InsertCreditCmd.interactable = InsertMaxCmd.interactable = DoesUserHaveEnoughCredits();
     }
 
     #endregion Mono Callbacks

@@ -76,7 +76,7 @@ public class JobTests
         Assert.Equal("10", Value(shown, "CreditsInserted"));
         Assert.Contains("[StartGameCmd]", Lines(shown));
 
-        string fewerThanTen = Path.Combine(Path.GetTempPath(), "bingo-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        string fewerThanTen = NewPrefs();
         File.WriteAllLines(fewerThanTen, new[] { "i\tPOLICY_ACCEPTED\t1", "i\tPLAYER_CREDITS\t4" });
         using var shortOfCredits = new Launch(prefs: fewerThanTen);
         var tried = shortOfCredits.Do("click Play\nclick InsertCreditCmd\nclick InsertMaxCmd\nwait 7\nshow");

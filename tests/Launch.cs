@@ -18,7 +18,7 @@ public sealed class Launch : IDisposable
 
     public Launch(string player = "Alice", string prefs = null)
     {
-        Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "bingo-test-" + Guid.NewGuid().ToString("N") + ".prefs");
+        Prefs = prefs ?? NewPrefs();
         var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
         start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
         start.ArgumentList.Add("--prefs");
@@ -28,6 +28,9 @@ public sealed class Launch : IDisposable
         process.ErrorDataReceived += (_, e) => { lock (logs) logs.AppendLine(e.Data); };
         process.BeginErrorReadLine();
     }
+
+    /// <summary>A fresh prefs file's path, not yet written.</summary>
+    public static string NewPrefs() => Path.Combine(Path.GetTempPath(), "bingo-test-" + Guid.NewGuid().ToString("N") + ".prefs");
 
     /// <summary>Runs the commands and returns what they printed; a game that threw fails the test.</summary>
     public string Do(string commands)
