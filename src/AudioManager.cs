@@ -46,8 +46,9 @@ public class AudioManager : MonoBehaviour
         }
         set
         {
-            // -80 goes through GameMute so the previous level is kept for restoring.
-            if (value == -80f)
+            // -80 goes through GameMute first so the previous level is kept for restoring; GameMute
+            // then sets -80 here again, which reaches the mixer.
+            if (value == -80f && !GameMute)
                 GameMute = true;
             else
             {
@@ -73,6 +74,8 @@ public class AudioManager : MonoBehaviour
                     MasterRestore = _Master;
                 
                 MasterMute = true;
+                _Master = value;
+                SetVolumeLevel(Vol.Master, value);
             }
             else
             {
@@ -95,7 +98,7 @@ public class AudioManager : MonoBehaviour
         }
         set
         {
-            // The early return stops Game's -80 path from recursing back into this setter.
+            // The early return stops Game's -80 path from muting twice.
             if (_GameMute == value)
                 return;
 
@@ -103,8 +106,7 @@ public class AudioManager : MonoBehaviour
 
             if(value == true)
             {
-                // The current level is saved before Game is set to -80, which calls back here but
-                // returns early.
+                // The current level is saved before Game is set to -80, which now sets the mixer.
                 GameRestore = Game;
                 Game = -80f;
             }else if(value == false)
@@ -117,13 +119,18 @@ public class AudioManager : MonoBehaviour
 
     public void Awake()
     {
-        // A duplicate from scene reload is destroyed, but execution continues and still claims
-        // _Instance.
+        // A duplicate from scene reload is destroyed and leaves _Instance to the live manager.
         if (isInit)
+        {
             DestroyImmediate(gameObject);
+            return;
+        }
 
         if (_Instance != null && _Instance != this)
+        {
             DestroyImmediate(gameObject);
+            return;
+        }
 
         _Instance = this;
         LoadVolumesFromPP();
@@ -418,8 +425,7 @@ public class AudioManager : MonoBehaviour
     #region General Mixer Commands
 
     /// <summary>
-    /// The f argument is unused; the saved value comes from the public fields. Master returns
-    /// before saving, and channels without a case save nothing.
+    /// Saves the level f under the channel's key; channels without a case save nothing.
     /// </summary>
     void SaveChannelVolumePP(Vol v,float f)
     {
@@ -427,11 +433,12 @@ public class AudioManager : MonoBehaviour
         float val = 0f;
         switch(v)
         {
-            case Vol.Master: { channel = ppMaster; val = Master; return; }
-            case Vol.AmbientBG: { channel = ppAmbient; val = Ambient; } break;
-            case Vol.MusicBG: { channel = ppMusic; val = Music; } break;
-            case Vol.SFX:  { channel = ppSFX; val = SFX; } break;
-            case Vol.BG:  { channel = ppBG; val = BG; } break;
+            case Vol.Master: { channel = ppMaster; val = f; } break;
+            case Vol.AmbientBG: { channel = ppAmbient; val = f; } break;
+            case Vol.MusicBG: { channel = ppMusic; val = f; } break;
+            case Vol.SFX:  { channel = ppSFX; val = f; } break;
+            case Vol.BG:  { channel = ppBG; val = f; } break;
+            case Vol.GameSFX:  { channel = ppGame; val = f; } break;
         }
         if(channel!=string.Empty)
         {

@@ -53,6 +53,7 @@ public class SoundManager : MonoBehaviour
     {
 
         _AudioSource = GetComponent<AudioSource>();
+        SetMute(IsMuted());
     }
 
     public void PlaySound(Sound sound, bool autoScaleVolume = true, float maxVolumeScale = 1f)
@@ -105,10 +106,11 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        // Music uses the same PlayOneShot path as effects, so loop is not applied and the clip is
-        // subject to the same cap and volume scaling.
+        // Music plays as the source's own clip, looping as asked, outside the effects' cap and
+        // volume scaling.
         _AudioSource.clip = music.clip;
-        PlaySound(music, true, 1f);
+        _AudioSource.loop = loop;
+        _AudioSource.Play();
 
     }
 

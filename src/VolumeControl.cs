@@ -132,14 +132,14 @@ public class VolumeControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Computes p*88 - 88, so 100 gives 8712 and 0 gives -88. This is not the inverse of
+    /// Maps the slider's 0 to 1 onto -80 to 3 dB. This is not the inverse of
     /// ConvertVolumeToDisplay.
     /// </summary>
     public float ConvertDisplayToVolume(float VolumePercent)
     {
-        float val = VolumePercent * (88f / 100f);
+        float val = VolumePercent * (83f / 100f);
         val *= 100;
-        val -= 88;
+        val -= 80;
 
         return val;
     }

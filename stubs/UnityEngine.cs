@@ -707,22 +707,22 @@ namespace UnityEngine
             new AudioClip { name = name, length = (float)lengthSamples / frequency };
     }
 
-    /// <summary>Says what it plays; a clip counts as playing for its length.</summary>
+    /// <summary>Says what it plays; a clip counts as playing for its length, a looped one until stopped.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool mute;
+        public bool mute, loop;
         float playingUntil = -1, pausedLeft = -1;
         public bool isPlaying => Time.unscaledTime < playingUntil;
 
-        void Start(AudioClip c, string how)
+        void Start(AudioClip c, string how, bool looped = false)
         {
             if (c == null) return;
             Console.Error.WriteLine("[audio] " + name + " " + how + " " + c.name + (mute ? " (muted)" : ""));
-            playingUntil = Time.unscaledTime + c.length;
+            playingUntil = looped ? float.PositiveInfinity : Time.unscaledTime + c.length;
         }
-        public void Play() => Start(clip, "plays");
+        public void Play() => Start(clip, loop ? "loops" : "plays", loop);
         public void PlayOneShot(AudioClip c, float volumeScale = 1f) => Start(c, "plays once");
         public void Stop() { playingUntil = -1; pausedLeft = -1; }
         public void Pause() { if (isPlaying) { pausedLeft = playingUntil - Time.unscaledTime; playingUntil = -1; } }

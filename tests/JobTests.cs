@@ -207,10 +207,12 @@ public class JobTests
         string prefs;
         using (var game = new Launch())
         {
-            var shown = game.Do(Accept + "\nclick Settings\ntoggle MuteBackground on\ntoggle MuteEffects on\nslide MasterVolume 0.5\nshow");
-            Assert.Equal("Master -44, BG -80, SFX -80", Value(shown, "volume (dB)"));
+            var shown = game.Do(Accept + "\nclick Settings\ntoggle MuteBackground on\ntoggle MuteEffects on\nslide MasterVolume 0\nshow");
+            Assert.Equal("Master -80, BG -80, SFX -80", Value(shown, "volume (dB)"));
+            shown = game.Do("slide MasterVolume 0.5\nshow");
+            Assert.Equal("Master -38.5, BG -80, SFX -80", Value(shown, "volume (dB)"));
             Assert.Equal("Master -80, BG -80, SFX -80", Value(game.Do("toggle MuteMaster on\nshow"), "volume (dB)"));
-            Assert.Equal("Master -44, BG -80, SFX -80", Value(game.Do("toggle MuteMaster off\nshow"), "volume (dB)"));
+            Assert.Equal("Master -38.5, BG -80, SFX -80", Value(game.Do("toggle MuteMaster off\nshow"), "volume (dB)"));
             Assert.EndsWith("Loading, MainMenu", Value(game.Do("click CmdBackToMainMenu\nshow"), "open"));
             Assert.Equal("1", Saved(game, "PLAYER_MUTE_BG"));
             game.Do("quit");

@@ -248,3 +248,41 @@ public class CreditManagerTests : FreshState
         Assert.False(CreditManager.GameInProgress);
     }
 }
+
+public class AudioTests : FreshState
+{
+    static AudioManager Manager()
+    {
+        var audio = new GameObject("Audio").AddComponent<AudioManager>();
+        audio.Mixer = new UnityEngine.Audio.AudioMixer();
+        return audio;
+    }
+
+    [Fact]
+    public void MutingAChannelByItsLevelSilencesTheMixerAndOneManagerStays()
+    {
+        var audio = Manager();
+        Assert.Same(audio, AudioManager._Instance);
+        Manager();
+        Assert.Same(audio, AudioManager._Instance);
+        audio.Game = -10f;
+        audio.Game = -80f;
+        Assert.Equal(-80f, audio.GetVolumeLevel(Vol.GameSFX));
+        audio.GameMute = false;
+        Assert.Equal(-10f, audio.GetVolumeLevel(Vol.GameSFX));
+        audio.Master = -80f;
+        Assert.Equal(-80f, audio.GetVolumeLevel(Vol.Master));
+    }
+
+    [Fact]
+    public void MusicLoopsAndASavedMuteHoldsAtTheNextStart()
+    {
+        PlayerPrefs.SetInt("MutePreference", 1);
+        var sound = new GameObject("Sound").AddComponent<SoundManager>();
+        EngineLoop.Frame();
+        var source = sound.GetComponent<AudioSource>();
+        Assert.True(source.mute);
+        sound.PlayMusic(new SoundManager.Sound { clip = AudioClip.Create("Music", 44100, 1, 44100, false) });
+        Assert.True(source.loop && source.isPlaying);
+    }
+}
