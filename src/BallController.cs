@@ -364,7 +364,7 @@ public class BallController : MonoBehaviour
     #region Launching The Ball
     /// <summary>
     /// Pushes the ball only while it is ready in the lift. A given force is clamped to 2500 to
-    /// 15000. Example: 20000 becomes 15000.
+    /// 15000. Example: 20000 becomes 15000. Without one, the default 5000 is used.
     /// </summary>
     public void ShootBall(float force=-1f)
     {
@@ -377,7 +377,7 @@ public class BallController : MonoBehaviour
                 forcePower = force;
             }
             else
-                forcePower = Mathf.Clamp(force, 2000f, 10000f);
+                forcePower = Mathf.Clamp(forcePower, 2000f, 10000f);
             // ForceMode2D.Force applies this only for one physics step, which is why the values
             // are in the thousands.
             body.AddForce(Vector2.up * forcePower, ForceMode2D.Force);

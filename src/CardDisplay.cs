@@ -271,6 +271,7 @@ public class CardDisplay : MonoBehaviour
         CornersFeature.Reset();
         DiagonalFeature.Reset();
         SuperLineFeature.Reset();
+        cardImage.sprite = Sprite_Inactive;
         superHit = false;
         cornersHit = false;
         superPossible = false;

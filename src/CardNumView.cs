@@ -91,6 +91,7 @@ public class CardNumView : MonoBehaviour {
             return;
         }
         NumUI.sprite = NumImgBank._Instance[newNumValue];
+        Val = newNumValue;
     }
 
     //Method for changing the color of the number to a newer color (e.g. from Active color to Hit color)

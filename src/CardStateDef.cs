@@ -48,6 +48,7 @@ public class CardStateDef : ScriptableObject
         DiagonalFeature = UI.DiagonalFeature;
         CardDef = UI.CardDef;
         CardDisplay = UI;
+        CardView = UUI;
         WinningLines = UI.SearchDisk.ListOfDetectedWins;
     }
 

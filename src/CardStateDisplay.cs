@@ -195,8 +195,9 @@ public class CardStateDisplay : MonoBehaviour {
             }
             return;
         }
-        if((_UserCredits - 1) == 0) {
+        if(_UserCredits == 0) {
             Debug.LogError("no funds yet attempt made");
+            return;
         }
         else {
             _UserCredits--;
@@ -561,8 +562,9 @@ public class CardStateDisplay : MonoBehaviour {
         }
         
         if (_GS.isMagicNumber[0]) {
-            // The magic number is pushed to every card view as the roll-over target.
-            CardView.SetMNAll(_GS.MagicNumberValue);
+            // The magic number is pushed to every card view as the roll-over target; the inserts
+            // already lit the feature on the cards the credits paid for.
+            CardView.SetMagicNumber(_GS.MagicNumberValue);
             UpdateInformationalText(InfoTxt.Magic, Info.RollOver, _GS.MagicNumberValue);
         }
         else {

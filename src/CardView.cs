@@ -240,9 +240,8 @@ public class CardView : MonoBehaviour {
 
         }
         
-        // Called with its default argument, so AC gets all six cards whatever ActiveCardCount was
-        // set to above.
-        IsolateActiveCards();
+        // AC gets one card per credit deposited, up to all six.
+        IsolateActiveCards(Mathf.Clamp(GS.CreditsDeposited, 0, 6));
     }
 
     /// <summary>
@@ -404,8 +403,8 @@ public class CardView : MonoBehaviour {
         }
 
         // Only Active features add modifiers; 'possible' ones do not. MagicNumHit is static, so a
-        // magic hit on any card applies to every card scored.
-        bool diag = (D.State == FeatureState.Active), superlines = (SL.State == FeatureState.Active), corners = (C.State == FeatureState.Active), magicNum = MagicNumHit;
+        // magic hit on any card applies to every card scored whose magic number is Active.
+        bool diag = (D.State == FeatureState.Active), superlines = (SL.State == FeatureState.Active), corners = (C.State == FeatureState.Active), magicNum = MagicNumHit && MN.State == FeatureState.Active;
 
         ScoreDisk.SetScoreModifiers(diag, corners, superlines, magicNum);
         int CardScore = ScoreDisk.GetFinalScoreFromList(SearchDisk.ListOfDetectedWins);
@@ -450,7 +449,7 @@ public class CardView : MonoBehaviour {
         {
             for (int y = 0; y < 5; y++)
             {
-                // The first mirror initializes each cell; later mirrors swap only the sprite.
+                // The first mirror initializes each cell; later mirrors change its value and sprite.
                 if (CN[x][y].isInit)
                 {
                     CN[x][y].ChangeNumValue(cardToMirror.CN[x][y].Val);

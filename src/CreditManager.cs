@@ -79,13 +79,16 @@ public static class CreditManager
         {
             if(PreviousCredits > Credits)
             {
-                // The refund applies only on an exact match. Example: previous 50, credits 40,
-                // recent 10 restores 50.
+                // The refund applies only on an exact match, and is stored. Example: previous 50,
+                // credits 40, recent 10 restores 50.
                 if (PreviousCredits == (Credits + RecentSpent))
                 {
                     Debug.Log("Refunding User For Incomplete Game");
                     Credits = PreviousCredits;
                     GameInProgress = false;
+                    PlayerPrefs.SetInt("PLAYER_CREDITS", Credits);
+                    PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 0);
+                    PlayerPrefs.Save();
                 }
                
             }
@@ -113,14 +116,15 @@ public static class CreditManager
             if (ppC != Credits)
             {
                 Debug.Log(string.Format("\tOLD Value: {0}\tNew Value: {1}\tDifference: \t{2}",ppC.ToString(), Credits.ToString(), RecentSpent.ToString()));
-                PlayerPrefs.SetInt("PLAYER_CREDITS", Credits); 
-                if(StartingGame)
-                    PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 1);
-                else
-                    PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 0);
-                PlayerPrefs.Save();
-                return true;
             }
+            // Stored and reported as spent even when the stored value already matched.
+            PlayerPrefs.SetInt("PLAYER_CREDITS", Credits); 
+            if(StartingGame)
+                PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 1);
+            else
+                PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 0);
+            PlayerPrefs.Save();
+            return true;
         }
 
         return false;

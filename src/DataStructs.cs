@@ -1202,16 +1202,15 @@ public struct FinalCardPayout
                         break;
                 }
             }
+        }
 
-            // Only reached for super-line wins, which are horizontal and so never irregular
-            // diagonals. Irregular diagonals are not zeroed here when Diag is off.
-            if (a.LocatedOnIrregularDiagonal)
+        // As in CardScoreDisk, irregular diagonals pay nothing when Diag is off.
+        if (a.LocatedOnIrregularDiagonal)
+        {
+            if (!Diag)
             {
-                if (!Diag)
-                {
-                    Score = 0;
-                    this.FinalWinLength = 0;
-                }
+                Score = 0;
+                this.FinalWinLength = 0;
             }
         }
 

@@ -305,8 +305,8 @@ public class GameController : MonoBehaviour {
         }
         // The allowed moves are: GameOver to Prepare, Prepare to BallPrep, BallPrep to
         // ReadyToShoot or GameOver, ReadyToShoot to Playing or Paused, Playing to Paused,
-        // NewResult or ReadyToShoot, NewResult to BallPrep or GameOver, and Paused to Playing or
-        // Paused.
+        // NewResult or ReadyToShoot, NewResult to BallPrep, GameOver or (a relift in hole 66)
+        // ReadyToShoot, and Paused to Playing or Paused.
         switch (GameState)
         {
             case GameState.GameOver:
@@ -346,7 +346,7 @@ public class GameController : MonoBehaviour {
                 }
             case GameState.NewResult:
                 {
-                    if (NewState == GameState.BallPrep ||NewState == GameState.GameOver)
+                    if (NewState == GameState.BallPrep ||NewState == GameState.GameOver || NewState == GameState.ReadyToShoot)
                         return true;
                     else
                         return false;

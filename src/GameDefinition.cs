@@ -24,8 +24,8 @@ public class GameDefinition : MonoBehaviour
 
     public  bool CommitGame(GameSet GS, bool CreditsDeducted = true)
     {
-        // When credits were not yet deducted, they are spent here before the slot check.
-        if (!CreditsDeducted)
+        // When credits were not yet deducted, they are spent here, only while the slot is free.
+        if (!CreditsDeducted && !ConsumableGSLoaded)
         {
             Debug.Log("Reducing Credits By " + GS.CreditsDeposited);
             CreditManager.PlayerSpendCredits(GS.CreditsDeposited);

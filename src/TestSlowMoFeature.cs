@@ -8,6 +8,7 @@ public class TestSlowMoFeature : MonoBehaviour {
     public Touch t;
 
     public float starPowerAmount = 10;
+    float speedBeforeStarPower = 1f;
     // Use this for initialization
 	void Start () {
         if (B == null) {
@@ -19,6 +20,7 @@ public class TestSlowMoFeature : MonoBehaviour {
     /// Halves game speed until starPowerAmount runs out.
     /// </summary>
     public void enableStarPower() {
+        speedBeforeStarPower = Time.timeScale;
         Time.timeScale = 0.5f;
         StarPowerEnabled = true;
         B.interactable = false;
@@ -28,12 +30,12 @@ public class TestSlowMoFeature : MonoBehaviour {
 	void Update () {
 	    if(StarPowerEnabled) {
             // Counted in unscaled time so the slowdown does not stretch it: 10 means ten real
-            // seconds. When it runs out, speed is set to 2.0.
+            // seconds. When it runs out, the speed from before is restored.
             starPowerAmount -= Time.unscaledDeltaTime;
             Debug.Log(starPowerAmount);
             if (starPowerAmount <= 0) {
                 StarPowerEnabled = false;
-                Time.timeScale = 2.0f;
+                Time.timeScale = speedBeforeStarPower;
             }
         }
 	}

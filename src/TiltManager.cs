@@ -29,8 +29,8 @@ public class TiltManager : MonoBehaviour
     }
     public void OnDisable()
     {
-        // On disable gravity becomes (0, -10), not the captured base.
-        Physics2D.gravity = new Vector2(0, -10);
+        // On disable gravity goes back to the captured base.
+        Physics2D.gravity = new Vector2(x, y);
     }
     public void GetAdjustedGravity()
     {

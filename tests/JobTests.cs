@@ -165,6 +165,16 @@ public class JobTests
         shown = game.Do(Balls(rows[top][column], rows[top + 1][column], rows[top + 2][column], rows[1][other], rows[3][other]) + "\nshow");
         Assert.Equal("Active (" + magic + ")", Value(shown, "MagicNumber"));
         Assert.Equal((2 * Cards[0].Three).ToString(), Value(game.Do("click ContinueGameCmd\nshow"), "Card1Payout"));
+
+        // Nine credits light the magic number on cards 1 to 3 only: a line on card 4 is not doubled.
+        shown = game.Do("click OK\n" + Start(9) + "\nshow");
+        Assert.Contains("magic number Inactive", Card(shown, "Card 4")[0]);
+        magic = int.Parse(Regex.Match(Value(shown, "MagicNumber"), @"\d+").Value);
+        var card4 = Cards[3].GetLayout();
+        column = Enumerable.Range(1, 3).First(c => Enumerable.Range(0, 5).All(r => card4[r][c] != magic));
+        int last = Enumerable.Range(0, 5).Where(c => c != column).Select(c => card4[4][c]).First(n => n != magic);
+        shown = game.Do(Balls(magic, card4[0][column], card4[1][column], card4[2][column], last) + "\nclick ContinueGameCmd\nshow");
+        Assert.Equal(Cards[3].Three.ToString(), Value(shown, "Card4Payout"));
     }
 
     [Fact]
@@ -268,7 +278,8 @@ public class JobTests
         using var game = new Launch();
         Assert.Contains("CardCloseUp2 is hidden.", game.Do(Accept + "\nclick CardCloseUp2"));
         int number = Cards[1].R2[2];
-        var card = Card(game.Do(Start(3) + "\n" + Balls(number) + "\nshow"), "Card 2");
+        var cards = game.Do(Start(3) + "\n" + Balls(number) + "\nshow");
+        var card = Card(cards, "Card 2");
         var shown = game.Do("click CardCloseUp2\nshow");
         Assert.EndsWith("CardCloseUp", Value(shown, "open"));
         var closeUp = Card(shown, "Card 2");
@@ -276,6 +287,7 @@ public class JobTests
         Assert.Equal(card[0].Substring(card[0].IndexOf(')')), closeUp[0].Substring(closeUp[0].IndexOf(')')));
         Assert.Equal('+', Mark(closeUp, number));
         Assert.Equal("InsertCredits", Value(game.Do("click CloseCardCloseUp\nshow"), "open"));
+        Assert.Equal(Card(cards, "Card 1").Skip(1), Card(game.Do("click CardCloseUp1\nshow"), "Card 1").Skip(1));
     }
 
     [Fact]
@@ -317,7 +329,7 @@ public class JobTests
         Assert.Equal("0.5", Value(slow, "game speed"));
         Assert.Contains("[SlowMotion] (can't tap)", Lines(slow));
         Assert.Equal("0.5", Value(game.Do("wait 6\nshow"), "game speed"));
-        Assert.NotEqual("0.5", Value(game.Do("wait 3\nshow"), "game speed"));
+        Assert.Equal("1", Value(game.Do("wait 3\nshow"), "game speed"));
     }
 
     [Theory]
@@ -344,10 +356,7 @@ public class PaidStoreTests : FreshState
     {
         var screen = new StringWriter();
         UnityEngine.EngineLoop.Screen = screen;
-        var scene = new Scene();
-        scene.Build(Scene.LoadCards(Path.Combine(AppContext.BaseDirectory, "CardLayouts.txt")));
-        scene.Root.SetActive(true);
-        UnityEngine.EngineLoop.Frame();
+        var scene = BuiltScene();
         UnityEngine.UI.Button Tap(string name)
         {
             var button = scene.Root.GetComponentsInChildren<UnityEngine.UI.Button>(true).Single(b => b.name == name);

@@ -20,6 +20,16 @@ public abstract class FreshState
         new GameObject("Achievements").AddComponent<AchievementManager>();
     }
 
+    /// <summary>The game's scene, built in the test's process as the start builds it, after one frame.</summary>
+    protected static Scene BuiltScene()
+    {
+        var scene = new Scene();
+        scene.Build(Scene.LoadCards(System.IO.Path.Combine(System.AppContext.BaseDirectory, "CardLayouts.txt")));
+        scene.Root.SetActive(true);
+        EngineLoop.Frame();
+        return scene;
+    }
+
     protected static WinningLine Line(Dir d, params (int r, int c)[] cells)
     {
         var rows = new int[5];
@@ -103,6 +113,7 @@ public class CardScoreDiskTests : FreshState
         Assert.Equal(0, Score(offCentre));
         Assert.Equal(4, Score(offCentre, diagonal: true));
         Assert.Equal(4, Score(Line(Dir.DR, (0, 0), (1, 1), (2, 2))));
+        Assert.Equal(0, new FinalCardPayout(new List<WinningLine> { offCentre }, 4, 20, 100, false).FinalWinAmount);
     }
 
     [Fact]
@@ -162,6 +173,7 @@ public class GameStateTests : FreshState
         Assert.True(Moves(GameState.Playing, GameState.NewResult));
         Assert.True(Moves(GameState.Playing, GameState.ReadyToShoot));
         Assert.True(Moves(GameState.NewResult, GameState.BallPrep));
+        Assert.True(Moves(GameState.NewResult, GameState.ReadyToShoot));
         Assert.True(Moves(GameState.Paused, GameState.Playing));
     }
 
@@ -196,6 +208,8 @@ public class GameDefinitionTests : FreshState
         definition.CommitGame(new GameSet(6), false);
         Assert.Equal(44, CreditManager.Credits);
         Assert.Equal(44, PlayerPrefs.GetInt("PLAYER_CREDITS"));
+        Assert.False(definition.CommitGame(new GameSet(3), false));
+        Assert.Equal(44, CreditManager.Credits);
     }
 }
 
@@ -231,7 +245,7 @@ public class CreditManagerTests : FreshState
         CreditManager.PlayerGetCredits(25);
         Assert.Equal(75, CreditManager.Credits);
         Assert.Equal(0, PlayerPrefs.GetInt("PLAYER_GAMEINPROGRESS"));
-        PlayerPrefs.SetInt("PLAYER_CREDITS", 75);
+        Assert.Equal(75, PlayerPrefs.GetInt("PLAYER_CREDITS"));
         CreditManager.PlayerWatchedAd(30);
         Assert.Equal(105, PlayerPrefs.GetInt("PLAYER_CREDITS"));
         CreditManager.PlayerPurchasedCredits(300);
@@ -243,9 +257,12 @@ public class CreditManagerTests : FreshState
     public void AnInterruptedGameIsRefundedAtTheNextLaunch()
     {
         CreditManager.isInit = false;
+        PlayerPrefs.SetInt("PLAYER_CREDITS", 40);
+        PlayerPrefs.SetInt("PLAYER_GAMEINPROGRESS", 1);
         CreditManager.Init(40, 1, 10, 50);
         Assert.Equal(50, CreditManager.Credits);
         Assert.False(CreditManager.GameInProgress);
+        Assert.Equal((50, 0), (PlayerPrefs.GetInt("PLAYER_CREDITS"), PlayerPrefs.GetInt("PLAYER_GAMEINPROGRESS")));
     }
 }
 
@@ -284,5 +301,33 @@ public class AudioTests : FreshState
         Assert.True(source.mute);
         sound.PlayMusic(new SoundManager.Sound { clip = AudioClip.Create("Music", 44100, 1, 44100, false) });
         Assert.True(source.loop && source.isPlaying);
+    }
+}
+
+public class CardAndBallTests : FreshState
+{
+    [Fact]
+    public void AGameActsOnThePaidCardsAndAPreviewResetUnlightsTheCard()
+    {
+        var scene = BuiltScene();
+        scene.Ui.vInsertCredits.SetActive(true);
+        CardView.StartGame(new GameSet(3));
+        Assert.Equal(3, CardView.AC.Count);
+        var side = scene.Root.GetComponentsInChildren<CardDisplay>(true)[0];
+        side.SetCardActivatedPreview();
+        side.SetupCardForPreview();
+        Assert.Same(side.Sprite_Inactive, side.cardImage.sprite);
+    }
+
+    [Fact]
+    public void AShotWithoutAForceUsesTheDefault()
+    {
+        var ball = new GameObject("Ball");
+        ball.AddComponent<Rigidbody2D>();
+        ball.AddComponent<CircleCollider2D>();
+        var controller = ball.AddComponent<BallController>();
+        controller.Ready = true;
+        controller.ShootBall();
+        Assert.Equal(new Vector2(0, 5000), controller.body.AddedForces[0]);
     }
 }
