@@ -17,10 +17,12 @@ public class AchievementManager : MonoBehaviour
 
     public void Awake()
     {
-        // DestroyImmediate(this) removes only the component. _Instance is then overwritten by this
-        // instance anyway.
+        // DestroyImmediate(this) removes only the component, and the live _Instance stays.
         if (_Instance != null)
+        {
             DestroyImmediate(this);
+            return;
+        }
 
         _Instance = this;
 
@@ -77,8 +79,7 @@ public class AchievementManager : MonoBehaviour
                 {                   
                     UI._Instance.GooglePlayGod.UnlockAchievement(gpid);
 
-                    // A stored 1 is flipped to 0, so unlocking twice while signed in leaves
-                    // GOOGLEEARNED at 0.
+                    // A stored 1 stays 1, so unlocking twice while signed in keeps GOOGLEEARNED.
                     if (!PlayerPrefs.HasKey("GOOGLEEARNED_" + gpid))
                     {
                         PlayerPrefs.SetInt("GOOGLEEARNED_" + gpid, 1);
@@ -89,7 +90,7 @@ public class AchievementManager : MonoBehaviour
                     }
                     else
                     {
-                        PlayerPrefs.SetInt("GOOGLEEARNED_" + gpid, 0);
+                        PlayerPrefs.SetInt("GOOGLEEARNED_" + gpid, 1);
                     }
 
                     PlayerPrefs.Save();

@@ -113,7 +113,7 @@ public static class GameUI
     public static IEnumerator WaitTillEndOfFrame(Func<bool> SomeFunc2)
     {
         yield return new WaitForEndOfFrame();
-        yield return SomeFunc2;
+        yield return SomeFunc2();
     }
     public static IEnumerator ChangeGameStateAfterEndOfFrame(Action<GameState> someAction, GameState newGameState)
     {

@@ -121,15 +121,19 @@ public class JalriRoAdManager : MonoBehaviour
             Init();
        
 
+        // The overlay is hidden again when the ad reports its result, or at once when none is
+        // ready.
         if (Advertisement.IsReady())
         {
             Advertisement.Show("rewardedVideo",
                                new ShowOptions
                                {
-                                   resultCallback = RewardedAdResult
+                                   resultCallback = r => { AdOverlay.SetActive(false); RewardedAdResult(r); }
                                });
 
         }
+        else
+            AdOverlay.SetActive(false);
     }
 
     /// <summary>

@@ -13,9 +13,9 @@ public static class StaticResources
 
 	public static string PolicyURL         = "https://privacy.example/policy";
 	/// <summary>
-	/// Holds the Unity engine version from Application.unityVersion.
+	/// Holds the application's own version from Application.version.
 	/// </summary>
-	public static string AppVersion        = Application.unityVersion;
+	public static string AppVersion        = Application.version;
 	public static string GooglePlayAppURL  = "https://play.google.com/store/apps/details?id=com.example.pinballgame";
 	public static string GooglePlayDeveloperURL
 		                                   = "https://play.google.com/store/apps/dev?id=0000000000000000000";

@@ -272,6 +272,7 @@ public class UI : MonoBehaviour
                 _playerImage.sprite = Sprite.Create(player_pic, new Rect(0.0f, 0.0f, player_pic.width, player_pic.height), new Vector2(0.0f, 0.0f));
             }
         }
+        req.Dispose();
         someFunc();
     }
 

@@ -209,7 +209,7 @@ public class UIViewObjectList : IDictionary<UIView, GameObject>
 
     public bool Contains(KeyValuePair<UIView, GameObject> item)
     {
-        if (_InternalList.ContainsKey(item.Key))
+        if (_InternalList.ContainsKey(item.Key) && _InternalList[item.Key] == item.Value)
         {
             return true;
         }

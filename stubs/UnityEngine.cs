@@ -172,6 +172,8 @@ namespace UnityEngine
     public static class Application
     {
         public static string unityVersion => "stand-in";
+        /// <summary>The version of the program that runs the game.</summary>
+        public static string version => Assembly.GetEntryAssembly()?.GetName().Version?.ToString() ?? "";
         public static void Quit() { EngineLoop.QuitRequested = true; }
         public static void OpenURL(string url) { EngineLoop.Screen.WriteLine("[browser] " + url); }
     }
@@ -788,7 +790,7 @@ namespace UnityEngine.Networking
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     /// <summary>Fetches for real; with no network, an address that can't be reached ends in a network error.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         public string url;
         internal byte[] data;
@@ -813,6 +815,8 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        public void Dispose() => data = null;
     }
 
     public static class UnityWebRequestTexture

@@ -331,3 +331,27 @@ public class CardAndBallTests : FreshState
         Assert.Equal(new Vector2(0, 5000), controller.body.AddedForces[0]);
     }
 }
+
+public class AdAndHelperTests : FreshState
+{
+    [Fact]
+    public void ARewardedAdPaysAndHidesItsOverlay()
+    {
+        PlayerPrefs.SetInt("PLAYER_CREDITS", 50);
+        CreditManager.Init(50);
+        var ads = new GameObject("Ads").AddComponent<JalriRoAdManager>();
+        ads.AdOverlay = new GameObject("Overlay");
+        ads.TryShowAdForReward();
+        Assert.Equal(60, CreditManager.Credits);
+        Assert.False(ads.AdOverlay.activeSelf);
+    }
+
+    [Fact]
+    public void AFunctionLeftForTheEndOfTheFrameRuns()
+    {
+        bool ran = false;
+        new GameObject("Waiter").AddComponent<MonoBehaviour>().StartCoroutine(GameUI.WaitTillEndOfFrame(() => ran = true));
+        EngineLoop.Frame();
+        Assert.True(ran);
+    }
+}
