@@ -76,6 +76,7 @@ public class AudioManager : MonoBehaviour
                 MasterMute = true;
                 _Master = value;
                 SetVolumeLevel(Vol.Master, value);
+                SaveChannelVolumePP(Vol.Master, value);
             }
             else
             {
@@ -98,7 +99,7 @@ public class AudioManager : MonoBehaviour
         }
         set
         {
-            // The early return stops Game's -80 path from muting twice.
+            // A repeated value returns early, so a second mute does not overwrite the restore level.
             if (_GameMute == value)
                 return;
 
@@ -106,7 +107,7 @@ public class AudioManager : MonoBehaviour
 
             if(value == true)
             {
-                // The current level is saved before Game is set to -80, which now sets the mixer.
+                // The current level is saved before Game is set to -80, which sets the mixer.
                 GameRestore = Game;
                 Game = -80f;
             }else if(value == false)
