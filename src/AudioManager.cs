@@ -74,16 +74,11 @@ public class AudioManager : MonoBehaviour
                     MasterRestore = _Master;
                 
                 MasterMute = true;
-                _Master = value;
-                SetVolumeLevel(Vol.Master, value);
-                SaveChannelVolumePP(Vol.Master, value);
             }
-            else
-            {
-                _Master = value;                
-                SetVolumeLevel(Vol.Master,value);
-                SaveChannelVolumePP(Vol.Master, value);
-            }
+
+            _Master = value;
+            SetVolumeLevel(Vol.Master,value);
+            SaveChannelVolumePP(Vol.Master, value);
         }
     }
 
