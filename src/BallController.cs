@@ -279,10 +279,10 @@ public class BallController : MonoBehaviour
 
     public CircleCollider2D circleCollider2D;
 
-    public void PlaySFX(int yea)
+    public void PlaySFX(int index)
     {
-        Debug.Log("Attempting TO Play Game Sound #" + yea);
-        AudioManager._Instance.PlayGameSound(yea);
+        Debug.Log("Attempting TO Play Game Sound #" + index);
+        AudioManager._Instance.PlayGameSound(index);
     }
     
 

@@ -98,21 +98,21 @@ public class CardDisplay : MonoBehaviour
     /// Tracked numbers are destroyed after 0.1 s. Any CardNumber children are destroyed at frame
     /// end, which covers ones not in CardNums.
     /// </summary>
-    void ResetCtor()
+    void DestroyNumbers()
     {
         if(CardNums != null)
         {
-            foreach (var card in CardNums)
+            foreach (var number in CardNums)
             {
-                Destroy(card.gameObject, .1f);
+                Destroy(number.gameObject, .1f);
             }
         }
 
-        var card2 = gameObject.GetComponentsInChildren<CardNumber>();
+        var childNumbers = gameObject.GetComponentsInChildren<CardNumber>();
 
-        foreach (var s in card2)
+        foreach (var number in childNumbers)
         {
-            Destroy(s.gameObject);
+            Destroy(number.gameObject);
         }
     }
 
@@ -133,7 +133,7 @@ public class CardDisplay : MonoBehaviour
 
 
         // Runs after CardNums is gathered, so those same objects get the delayed destroy.
-        ResetCtor();
+        DestroyNumbers();
 
         // The layout is read from CardDef once and cached. Later edits to CardDef rows reach it
         // only because the arrays are shared.
@@ -261,7 +261,7 @@ public class CardDisplay : MonoBehaviour
     /// </summary>
     public void SetupCardForPreview()
     {
-        ResetCtor();
+        DestroyNumbers();
 
         CardNums = null;
         Nums = null;

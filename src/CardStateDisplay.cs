@@ -27,7 +27,7 @@ public class CardStateDisplay : MonoBehaviour {
     /// Reset points this at onInsertCreditCmdClick, so the delayed calls queued by
     /// onInsertMaxCmdClick take the same path as a manual press.
     /// </summary>
-    public Action Test2;
+    public Action InsertCreditAction;
 
     public static CardDisplay[] _ActiveCards;
 
@@ -37,7 +37,7 @@ public class CardStateDisplay : MonoBehaviour {
     /// True while an insert-max run is in flight. It keeps the start button locked until the tenth
     /// credit lands, and is cleared there.
     /// </summary>
-    public bool GetGood = false;
+    public bool InsertingMax = false;
 
     #region Classwide Variables
 
@@ -131,8 +131,8 @@ public class CardStateDisplay : MonoBehaviour {
     /// remaining credit up to ten, and disabled otherwise.
     /// </summary>
     public void Reset() {
-        GetGood = false;
-        Test2 = onInsertCreditCmdClick;
+        InsertingMax = false;
+        InsertCreditAction = onInsertCreditCmdClick;
         if (!hasBeenInit) {
             BasicInit();
         }
@@ -189,9 +189,9 @@ public class CardStateDisplay : MonoBehaviour {
     /// </summary>
     public void InsertCredit() {
         if(_CreditsInserted == 10) {
-            if (GetGood) {
+            if (InsertingMax) {
                 StartGameCmd.interactable = true;
-                GetGood = false;
+                InsertingMax = false;
             }
             return;
         }
@@ -214,7 +214,7 @@ public class CardStateDisplay : MonoBehaviour {
                 CardView.ActivateNextCard();  // display card 1
                 // During insert-max the start button stays locked until case 10, so a round cannot
                 // start mid-run.
-                if (!GetGood) {
+                if (!InsertingMax) {
                     StartGameCmd.interactable = true;
                 }
                 break;
@@ -249,8 +249,8 @@ public class CardStateDisplay : MonoBehaviour {
                 InsertMaxCmd.interactable = false;
                 WatchAdCmd.gameObject.SetActive(false);
 
-                if (GetGood) {
-                    GetGood = false;
+                if (InsertingMax) {
+                    InsertingMax = false;
                 }
 
                 // Ten is the cap, so both insert buttons go off and start is always enabled here.
@@ -286,9 +286,9 @@ public class CardStateDisplay : MonoBehaviour {
         UpdateInformationalText(InfoTxt.Super, Info.Inactive);
         UpdateInformationalText(InfoTxt.Magic, Info.Inactive);
 
-        for (int cTest = 0; cTest< CardView.ActiveCardCount; cTest++) { 
-            if (CardView.CardArray[cTest].SearchDisk.ListOfDetectedWins.Count > 0) {
-                int score = CardView.CardArray[cTest].DetermineFinalCardScore();
+        for (int card = 0; card< CardView.ActiveCardCount; card++) { 
+            if (CardView.CardArray[card].SearchDisk.ListOfDetectedWins.Count > 0) {
+                int score = CardView.CardArray[card].DetermineFinalCardScore();
                 PayoutDetails.WriteCardPayout(i, score);
                
                 finalScore += score;
@@ -448,7 +448,7 @@ public class CardStateDisplay : MonoBehaviour {
         InsertMaxCmd.interactable = false;
         InsertCreditCmd.interactable = false;
         StartGameCmd.interactable = false;
-        GetGood = true;
+        InsertingMax = true;
 
         // A time scale of 0 is replaced with 2.0 here. onStartGameCmdClick turns any 2.0 back into
         // 0.
@@ -459,7 +459,7 @@ public class CardStateDisplay : MonoBehaviour {
         // Each delay is (i - 0.99) * 0.75 seconds. With 4 credits missing they are about 2.26,
         // 1.51, 0.76 and 0.01 seconds. The StopAllCoroutines above clears any earlier run first.
         for (int i = (10 - _CreditsInserted); i > 0; --i) {
-            StartCoroutine(GameUI.WaitForSecondsToCallSomeAction(Test2, ((i - 0.99f) * 0.75f)));
+            StartCoroutine(GameUI.WaitForSecondsToCallSomeAction(InsertCreditAction, ((i - 0.99f) * 0.75f)));
         }
 
     }

@@ -163,7 +163,7 @@ public class CardScoreDisk
     public int GetActualScore(WinningLine FinalHit)
     {
         int Score = 0;
-        bool flag = false;
+        bool scored = false;
 
         // Lines off the centre cell on a diagonal pay nothing at all unless the diagonal feature
         // is enabled.
@@ -204,24 +204,24 @@ public class CardScoreDisk
 
             }
 
-            flag = true;
+            scored = true;
 
         }
         // Corner wins pay the five-in-a-line amount although they cover four cells.
-        if (!flag && FinalHit.LocatedOnCorners && this.canCornersModifyPayout)
+        if (!scored && FinalHit.LocatedOnCorners && this.canCornersModifyPayout)
         {
             Score = this.CardDef.Five;
 
             this.isCorners = true;
             this.isCornersModifyingPayout = true;
 
-            flag = true;
+            scored = true;
         }
 
         // Super-line horizontals on row 3 are paid one length up. For example, with Four = 20, a
         // three-cell line pays 20 instead of Three. At length 5 there is no higher tier, so it
         // pays Five and does not count as modified.
-        if (!flag && FinalHit.Direction == Dir.R && FinalHit.LocatedOnSuperLine && this.canSuperLinesModifyPayout)
+        if (!scored && FinalHit.Direction == Dir.R && FinalHit.LocatedOnSuperLine && this.canSuperLinesModifyPayout)
         {
             switch (FinalHit.Length)
             {
@@ -256,11 +256,11 @@ public class CardScoreDisk
                     break;
             }
 
-            flag = true;
+            scored = true;
 
         }
 
-        if (!flag)
+        if (!scored)
         {
             switch (FinalHit.Length)
             {
@@ -280,12 +280,12 @@ public class CardScoreDisk
                     break;
             }
 
-            flag = true;
+            scored = true;
         }
 
    
-        // flag is always true here, because the last branch runs whenever no earlier branch did.
-        if (flag)
+        // scored is always true here, because the last branch runs whenever no earlier branch did.
+        if (scored)
         {
             if (Score == 0)
             {
@@ -1004,18 +1004,18 @@ public struct WinningLine
         // 5×5 board this is every diagonal shorter than the main ones that misses the centre.
         if (d == Dir.DL || d == Dir.DR || d == Dir.UL || d == Dir.UR)
         {
-            bool flag = false;
+            bool passesCentre = false;
 
             foreach (int[] i in this.Indices)
             {
                 if (i[0] == 2 && i[1] == 2)
                 {
-                    flag = true;
+                    passesCentre = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!passesCentre)
             {
                 LocatedOnIrregularDiagonal = true;
             }

@@ -142,9 +142,9 @@ public class DiagonalFeature : MonoBehaviour
         Activated = false;
     }
 
-    public void SetActivated(bool visible = true)
+    public void SetActivated(bool value = true)
     {
-        if (visible)
+        if (value)
         {
             _Activated = true;
             CurrentImage.color = Active;

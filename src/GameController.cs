@@ -793,8 +793,8 @@ public class GameController : MonoBehaviour {
                     // 15000.
                     shootPower = shootMultiplier * HoldTimer;
                     System.Random r = new System.Random();
-                    int byebyebye = r.Next(1000, 10000);
-                    shootPower += byebyebye;
+                    int randomBonus = r.Next(1000, 10000);
+                    shootPower += randomBonus;
                     Debug.Log("Shooting With Power = " + shootPower+"\t(Timer = "+HoldTimer+")");
                     HoldTimer = 0;
                     debugTimer = 0;

@@ -110,10 +110,10 @@ public static class GameUI
         SomeAction();
     }
 
-    public static IEnumerator WaitTillEndOfFrame(Func<bool> SomeFunc2)
+    public static IEnumerator WaitTillEndOfFrame(Func<bool> SomeFunc)
     {
         yield return new WaitForEndOfFrame();
-        yield return SomeFunc2();
+        yield return SomeFunc();
     }
     public static IEnumerator ChangeGameStateAfterEndOfFrame(Action<GameState> someAction, GameState newGameState)
     {

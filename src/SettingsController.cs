@@ -212,14 +212,11 @@ public class SettingsController : MonoBehaviour
         SettingsVisible = gameObject.activeSelf;
     }
 
-    /// <summary>
-    /// A true argument mutes the BG channel, the same meaning as muteOn in _SFXTOGGLE_.
-    /// </summary>
-    public void _BGTOGGLE_(bool soundOn)
+    public void _BGTOGGLE_(bool muteOn)
     {
         PlayCmdSound();
 
-        if (soundOn)
+        if (muteOn)
         {
             SetChannelMute(Vol.BG);
         }
