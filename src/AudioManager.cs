@@ -426,19 +426,18 @@ public class AudioManager : MonoBehaviour
     void SaveChannelVolumePP(Vol v,float f)
     {
         string channel = string.Empty;
-        float val = 0f;
         switch(v)
         {
-            case Vol.Master: { channel = ppMaster; val = f; } break;
-            case Vol.AmbientBG: { channel = ppAmbient; val = f; } break;
-            case Vol.MusicBG: { channel = ppMusic; val = f; } break;
-            case Vol.SFX:  { channel = ppSFX; val = f; } break;
-            case Vol.BG:  { channel = ppBG; val = f; } break;
-            case Vol.GameSFX:  { channel = ppGame; val = f; } break;
+            case Vol.Master: { channel = ppMaster; } break;
+            case Vol.AmbientBG: { channel = ppAmbient; } break;
+            case Vol.MusicBG: { channel = ppMusic; } break;
+            case Vol.SFX:  { channel = ppSFX; } break;
+            case Vol.BG:  { channel = ppBG; } break;
+            case Vol.GameSFX:  { channel = ppGame; } break;
         }
         if(channel!=string.Empty)
         {
-            PlayerPrefs.SetFloat(channel,val);
+            PlayerPrefs.SetFloat(channel,f);
         }
 
     }

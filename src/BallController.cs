@@ -257,7 +257,7 @@ public class BallController : MonoBehaviour
         // A random low volume between 0.001 and 0.1 keeps repeated bounce sounds quiet and varied.
         float vol = Random.Range(0.001f, 0.1f);
 
-        switch (collision.collider.tag.ToString())
+        switch (collision.collider.tag)
         {
             case "Spring":
                 AudioManager._Instance.GameplayAudioSrc.PlayOneShot(AudioManager._Instance.GameSoundArray[5], vol);

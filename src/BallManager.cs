@@ -53,7 +53,7 @@ public class BallManager : MonoBehaviour
     {
         if (BallsRequested == 0)
         {
-            GameObject ballObj = (GameObject)Instantiate(BallPrefab, BallSpawn.transform.position, BallSpawn.transform.rotation, this.transform);
+            GameObject ballObj = Instantiate(BallPrefab, BallSpawn.transform.position, BallSpawn.transform.rotation, this.transform);
             Balls.Add(ballObj);
         }
         else
@@ -72,7 +72,7 @@ public class BallManager : MonoBehaviour
         if (BallsRequested != 4)
         {
             BallsRequested++;
-            GameObject ballObj = (GameObject)Instantiate(BallPrefab, BallSpawn.transform.position, BallSpawn.transform.rotation, this.transform);
+            GameObject ballObj = Instantiate(BallPrefab, BallSpawn.transform.position, BallSpawn.transform.rotation, this.transform);
             Balls.Add(ballObj);
 
             return ballObj.GetComponent<BallController>();

@@ -311,7 +311,6 @@ public class CardDisplay : MonoBehaviour
         magicPossible = isMagic;
         superHit = isSuperActive;
         superPossible = isSuperPossible;
-        int MagicNumber = magicNum;
 
         SearchDisk = new CardSearchDisk();
         GameHitReportCard.ResetReportCard();

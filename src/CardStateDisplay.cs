@@ -275,7 +275,6 @@ public class CardStateDisplay : MonoBehaviour {
     /// </summary>
     public int GameOver_SubmitScore() {
         int finalScore = 0;
-        int i = 0;
 
         vInsertCreditsPanel.gameObject.SetActive(true);
         vForcedCardOverviewPanel.gameObject.SetActive(false);
@@ -289,13 +288,10 @@ public class CardStateDisplay : MonoBehaviour {
         for (int card = 0; card< CardView.ActiveCardCount; card++) { 
             if (CardView.CardArray[card].SearchDisk.ListOfDetectedWins.Count > 0) {
                 int score = CardView.CardArray[card].DetermineFinalCardScore();
-                PayoutDetails.WriteCardPayout(i, score);
+                PayoutDetails.WriteCardPayout(card, score);
                
                 finalScore += score;
             }
-
-            // i advances for every card, won or not, so each card keeps its own payout slot.
-            i++;
         }
 
         UI.UIez.ShowView(UIView.GameOver);
@@ -490,7 +486,7 @@ public class CardStateDisplay : MonoBehaviour {
 
         // Analytics get the credit count both as the level number and as the soft currency spent.
         AnalyticsEvent.LevelStart(_CreditsInserted);
-        AnalyticsEvent.ItemSpent(AcquisitionType.Soft, "StartedGame", (float)_CreditsInserted, "Credit", "Currency");
+        AnalyticsEvent.ItemSpent(AcquisitionType.Soft, "StartedGame", _CreditsInserted, "Credit", "Currency");
 
         // Cleared so the previous round's scores do not carry into this round's totals.
         payoutObj.Reset();

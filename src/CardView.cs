@@ -74,12 +74,11 @@ public class CardView : MonoBehaviour {
         get { return _CardActive; }
         set
         {
-            bool state = true;
             if (!value)
             {
                 CardSprite.sprite = InactiveCardSprite;
             }
-            else if (value == state)
+            else
             {
                 CardSprite.sprite = ActiveCardSprite;
             }

@@ -198,8 +198,6 @@ public class GameController : MonoBehaviour {
     /// </summary>
     public void ChangeGameState(GameState NewState)
     {
-        var plast = PreviousState;
-        var last = GameState;
         if ( NewState != GameState )
         {
             if (VerifyStateChange(NewState))

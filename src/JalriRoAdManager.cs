@@ -111,9 +111,8 @@ public class JalriRoAdManager : MonoBehaviour
         if (!isInit)
             Init();
 
-        TimeSpan deltaTime = new TimeSpan();
         // Last time minus now is zero or negative. It is only logged.
-        deltaTime = lastRewardedTime - DateTime.Now;
+        TimeSpan deltaTime = lastRewardedTime - DateTime.Now;
         Debug.Log(deltaTime.TotalMinutes);
         lastRewardedTime = DateTime.Now;
         AdOverlay.SetActive(true);

@@ -60,13 +60,11 @@ public class WaitUtilities
     public static System.Collections.IEnumerator WaitForHalfsecondToInsertOneCredit(System.Action InsertCreditAction, int CreditsInserted, float wait = 0.5f)
     {
         InsertCreditAction();
-        int temp = 0;
-        temp = CreditsInserted;
-        while (temp < 10)
+        while (CreditsInserted < 10)
         {
             yield return new WaitForSeconds(wait);
             InsertCreditAction();
-            temp++;
+            CreditsInserted++;
         }
 
         yield break;
@@ -231,7 +229,7 @@ public class UIViewObjectList : IDictionary<UIView, GameObject>
 
     public IEnumerator<KeyValuePair<UIView, GameObject>> GetEnumerator()
     {
-        return (IEnumerator<KeyValuePair<UIView, GameObject>>)this._InternalList.GetEnumerator();
+        return this._InternalList.GetEnumerator();
     }
 
     public bool Remove(UIView key)
