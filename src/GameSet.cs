@@ -211,22 +211,22 @@ public struct GameSet
 
     int GenerateMagicNumber()
     {
-        double r1 = r.NextDouble();
+        double magicRand = r.NextDouble();
         // Five bands of 0.2 map to 1, 7, 9, 22 and 25. An exact boundary such as 0.2 goes to the
         // lower band. NextDouble is below 1, so the -1 return is not reached.
-        if (r1 >= 0 && r1 <= .2)
+        if (magicRand >= 0 && magicRand <= .2)
         { return 1; }
 
-        if (r1 >= .2 && r1 <= .4)
+        if (magicRand >= .2 && magicRand <= .4)
         { return 7; }
 
-        if (r1 >= .4 && r1 <= .6)
+        if (magicRand >= .4 && magicRand <= .6)
         { return 9; }
 
-        if (r1 >= .6 && r1 <= .8)
+        if (magicRand >= .6 && magicRand <= .8)
         { return 22; }
 
-        if (r1 >= .8 && r1 <= 1)
+        if (magicRand >= .8 && magicRand <= 1)
         { return 25; }
 
         return -1; // Failsafe, shouldn't be hit
