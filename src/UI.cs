@@ -395,12 +395,12 @@ public class UI : MonoBehaviour
     public void _SHOWLEADERBOARDPAYOUTUI_()
     {
         PlayCmdSound();
-        GooglePlayGod.ShowLeaderboard("LEADERBOARD_PAYOUT_ID_PLACEHOLDER");
+        GooglePlayGod.ShowLeaderboard(GPGSIds.leaderboard_highest_payout);
     }
     public void _SHOWLEADERBOARDCREDITSUI_()
     {
         PlayCmdSound();
-        GooglePlayGod.ShowLeaderboard("LEADERBOARD_CREDITS_ID_PLACEHOLDER");
+        GooglePlayGod.ShowLeaderboard(GPGSIds.leaderboard_most_credits);
     }
     public void _SHOWACHIEVMEENTSUI_()
     {
@@ -410,7 +410,7 @@ public class UI : MonoBehaviour
     public void _SHOWLEADERBOARDGAMESPLAYED_()
     {
         PlayCmdSound();
-        GooglePlayGod.ShowLeaderboard("LEADERBOARD_GAMESPLAYED_ID_PLACEHOLDER");
+        GooglePlayGod.ShowLeaderboard(GPGSIds.leaderboard_biggest_delinquent);
     }
     public void _SIGNOUTOFGOOGLEPLAYSERVICES_()
     {
